@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using QsmClientLibrary;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StorageTests : IDisposable
+{
+    private readonly string app_ = "QsmClientTests-" + Guid.NewGuid().ToString("N");
+
+    public void Dispose()
+    {
+        string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), app_);
+        if (Directory.Exists(dir)) Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void SavedKeyLoadsBackInAFreshStorage()
+    {
+        QsmStorage saved = new QsmStorage();
+        saved.init("key.dat", app_);
+        saved.EntityId = 0x01020304;
+        saved.D1 = "D1-0123456789ABCDEF";
+        saved.D2 = "D2-FEDCBA9876543210";
+        saved.EntityLogin = 77;
+        saved.save();
+
+        QsmStorage loaded = new QsmStorage();
+        loaded.init("key.dat", app_);
+        Assert.Equal(0, loaded.load());
+        Assert.Equal(0x01020304u, loaded.EntityId);
+        Assert.Equal("D1-0123456789ABCDEF", loaded.D1);
+        Assert.Equal("D2-FEDCBA9876543210", loaded.D2);
+        Assert.Equal(77u, loaded.EntityLogin);
+    }
+
+    [Fact]
+    public void LoadWithoutAKeyFileReportsNotRegistered()
+    {
+        QsmStorage storage = new QsmStorage();
+        storage.init("none.dat", app_);
+        Assert.Equal(QsmError.NOT_REGISTERED, storage.load());
+    }
+}
