@@ -5,7 +5,6 @@
 //   Win32_ComputerSystem       Manufacturer and Model from /sys/class/dmi/id, where present
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
@@ -126,7 +125,7 @@ namespace System.Management
 
         /// <summary>
         /// Answers SELECT * FROM Win32_Process Where Name = 'N.exe' with the running processes
-        /// named N, as Process.ProcessName names them.
+        /// whose image is named N.exe.
         /// </summary>
         public ManagementObjectCollection Get()
         {
@@ -137,23 +136,44 @@ namespace System.Management
             }
             string name = Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1");
             List<ManagementObject> result = new List<ManagementObject>();
-            foreach (Process p in Process.GetProcesses())
+            foreach (string dir in Directory.GetDirectories("/proc"))
             {
+                uint pid;
                 try
                 {
-                    if (string.Equals(p.ProcessName + ".exe", name, StringComparison.OrdinalIgnoreCase))
+                    if (uint.TryParse(Path.GetFileName(dir), out pid) && string.Equals(imageName(dir), name, StringComparison.OrdinalIgnoreCase))
                     {
                         ManagementObject mo = new ManagementObject();
-                        mo.Set("ProcessId", (uint)p.Id);
+                        mo.Set("ProcessId", pid);
                         result.Add(mo);
                     }
                 }
-                catch (InvalidOperationException)
+                catch (IOException)
                 {
                     // The process ended while the list was read.
                 }
             }
             return new ManagementObjectCollection(result);
+        }
+
+        /// <summary>
+        /// A program that Mono runs is named by its .exe, as Windows names it; any other by its
+        /// command name with ".exe" added.
+        /// </summary>
+        private static string imageName(string dir)
+        {
+            string[] args = File.ReadAllText(dir + "/cmdline").Split('\0');
+            if (Path.GetFileName(args[0]).StartsWith("mono"))
+            {
+                foreach (string arg in args)
+                {
+                    if (arg.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return Path.GetFileName(arg);
+                    }
+                }
+            }
+            return File.ReadAllText(dir + "/comm").Trim() + ".exe";
         }
     }
 

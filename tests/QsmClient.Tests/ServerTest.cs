@@ -7,15 +7,17 @@ using QsmClientLibrary;
 using Xunit;
 
 /// <summary>
-/// Starts the access-control stand-in (stubs/qsm_server.py) on port 8780 for the tests, unless
-/// one already answers there.
+/// Points the per-user data folder at a temporary one, and starts the access-control stand-in
+/// (stubs/qsm_server.py) on port 8780 for the tests, unless one already answers there.
 /// </summary>
 public class ServerFixture : IDisposable
 {
     private readonly Process server_;
+    private readonly string home_ = Path.Combine(Path.GetTempPath(), "QsmClientTests-" + Guid.NewGuid().ToString("N"));
 
     public ServerFixture()
     {
+        Environment.SetEnvironmentVariable("XDG_DATA_HOME", home_);
         if (Answers()) return;
         string dir = AppDomain.CurrentDomain.BaseDirectory;
         while (!File.Exists(Path.Combine(dir, "stubs", "qsm_server.py"))) dir = Path.GetDirectoryName(dir);
@@ -32,6 +34,7 @@ public class ServerFixture : IDisposable
     public void Dispose()
     {
         if (server_ != null) server_.Kill();
+        if (Directory.Exists(home_)) Directory.Delete(home_, true);
     }
 }
 
@@ -41,10 +44,10 @@ public class ServerCollection : ICollectionFixture<ServerFixture>
 }
 
 /// <summary>
-/// Each test works under an application name of its own, removed afterwards.
+/// Each test works under an application name of its own.
 /// </summary>
 [Collection("server")]
-public abstract class ServerTest : IDisposable
+public abstract class ServerTest
 {
     public const string Url = "http://localhost:8780/auth.php";
     public const string Cid = "C001";
@@ -53,11 +56,6 @@ public abstract class ServerTest : IDisposable
     protected string AppDir
     {
         get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), App); }
-    }
-
-    public void Dispose()
-    {
-        if (Directory.Exists(AppDir)) Directory.Delete(AppDir, true);
     }
 
     protected QsmOperation2 Operation(QsmUserMode mode = QsmUserMode.SINGLE)

@@ -1,25 +1,15 @@
-using System;
-using System.IO;
 using QsmClientLibrary;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class StorageTests : IDisposable
+public class StorageTests : ServerTest
 {
-    private readonly string app_ = "QsmClientTests-" + Guid.NewGuid().ToString("N");
-
-    public void Dispose()
-    {
-        string dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), app_);
-        if (Directory.Exists(dir)) Directory.Delete(dir, true);
-    }
-
     [Fact]
     public void SavedKeyLoadsBackInAFreshStorage()
     {
         QsmStorage saved = new QsmStorage();
-        saved.init("key.dat", app_);
+        saved.init("key.dat", App);
         saved.EntityId = 0x01020304;
         saved.D1 = "D1-0123456789ABCDEF";
         saved.D2 = "D2-FEDCBA9876543210";
@@ -27,7 +17,7 @@ public class StorageTests : IDisposable
         saved.save();
 
         QsmStorage loaded = new QsmStorage();
-        loaded.init("key.dat", app_);
+        loaded.init("key.dat", App);
         Assert.Equal(0, loaded.load());
         Assert.Equal(0x01020304u, loaded.EntityId);
         Assert.Equal("D1-0123456789ABCDEF", loaded.D1);
@@ -39,7 +29,7 @@ public class StorageTests : IDisposable
     public void LoadWithoutAKeyFileReportsNotRegistered()
     {
         QsmStorage storage = new QsmStorage();
-        storage.init("none.dat", app_);
+        storage.init("none.dat", App);
         Assert.Equal(QsmError.NOT_REGISTERED, storage.load());
     }
 }

@@ -54,7 +54,7 @@ namespace IxdaRex {
       _qsmClient = new QsmClient2(QSM_APLNAME,
                                   IxdaRex.Properties.Settings.Default.QSM_AUTHCGI_URL,
                                   IxdaRex.Properties.Settings.Default.CID,
-                                  QsmUserMode.NORMAL);
+                                  QsmUserMode.SINGLE);
       _qsmOperation = new QsmOperation2(_qsmClient);
       _qsmCbRegVolFunc = new QsmDelegate(registVolCallback);
       _qsmCbGetCurrentStatusFunc = new QsmDelegate(getCurrentStatusCallback);

@@ -16,7 +16,7 @@ namespace QsmClientLibrary
     /// </summary>
     public static bool ProtectData(byte[] src, out byte[] dst, uint entropy)
     {
-      dst = DataProtectionClass.Encrypt(DataProtectionClass.KeyType.UserKey, src, BitConverter.GetBytes(entropy), "");
+      dst = DataProtection.Encrypt(DataProtection.KeyType.UserKey, src, BitConverter.GetBytes(entropy), "");
 
       return true;
     }
@@ -27,7 +27,7 @@ namespace QsmClientLibrary
     public static bool UnProtectData(byte[] src, out byte[] dst, uint entropy)
     {
       string description;
-      dst = DataProtectionClass.Decrypt(src, BitConverter.GetBytes(entropy), out description);
+      dst = DataProtection.Decrypt(src, BitConverter.GetBytes(entropy), out description);
 
       return true;
     }
