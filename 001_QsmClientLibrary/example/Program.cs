@@ -35,6 +35,11 @@ namespace QsmClientExample
             Console.WriteLine(text);
             MessageBox.Show(text, APP_NAME);
         }
+
+        public static void ReportError(int status)
+        {
+            Report(QsmMessage.Get(status) + " [" + status + "]");
+        }
     }
 
     /// <summary>
@@ -53,7 +58,7 @@ namespace QsmClientExample
             {
                 if (msg.Status != QsmStatus.OK)
                 {
-                    Program.Report(QsmMessage.Get(msg.Status) + " [" + msg.Status + "]");
+                    Program.ReportError(msg.Status);
                     return;
                 }
                 QsmServerSettings settings = new QsmServerSettings(_appname);
@@ -86,7 +91,7 @@ namespace QsmClientExample
                 }
                 else
                 {
-                    Program.Report(QsmMessage.Get(msg.Status) + " [" + msg.Status + "]");
+                    Program.ReportError(msg.Status);
                 }
                 Close();
             }));

@@ -35,7 +35,7 @@ namespace IxdaRex {
       if (password == null)
       {
         int status = Program.qsmApplication.getStatus();
-        String message = Program.qsmApplication.getErrorMessage(status);
+        String message;
         if (status == QsmApplication.OPERATION_STATUS_INIT)
         {
           message = Properties.Resources.msg_request_timed_out_error;
@@ -43,6 +43,10 @@ namespace IxdaRex {
         else if (status == 0)
         {
           message = Properties.Resources.msg_password_past;
+        }
+        else
+        {
+          message = Program.qsmApplication.getErrorMessage(status);
         }
         MessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
         return;
