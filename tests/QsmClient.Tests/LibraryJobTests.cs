@@ -53,6 +53,7 @@ public class LibraryJobTests : ServerTest
         QsmCallbackMessage msg = Call(cb => new QsmOperation(new QsmClient(App, Url + "?cid=" + Cid)).auth(false, cb));
         Assert.Equal(0, msg.Status);
         Assert.Equal("user1", ((List<string>)msg.Value)[1]);
+        Assert.Equal(QsmStatus.NG, Call(cb => new QsmOperation(new QsmClient(App, "http://localhost:1/auth.php")).auth(false, cb)).Status);
     }
 
     [Fact]
@@ -106,6 +107,10 @@ public class LibraryJobTests : ServerTest
         msg = Call(cb => op.getCurrentStatus("user2", App, "someone@host", cb));
         Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), ((Dictionary<string, string>)msg.Value)["qsm_registerd_date"]);
         Assert.Equal(QsmError.UNREGISTERED_ID, Call(cb => op.registVol("nobody", App, "someone@host", cb)).Status);
+        Assert.Equal(0, Call(cb => op.registVol("user2", App, @"HOST\someone", cb)).Status);
+        Assert.Equal(0, Call(cb => op.getCurrentStatus("user2", App, @"HOST\someone", cb)).Status);
+        QsmOperation2 unreachable = new QsmOperation2(new QsmClient2(App, "http://localhost:1/auth.php", Cid, QsmUserMode.SINGLE));
+        Assert.Equal(QsmStatus.NG, Call(cb => unreachable.getCurrentStatus("user2", App, "someone@host", cb)).Status);
     }
 
     [Fact]

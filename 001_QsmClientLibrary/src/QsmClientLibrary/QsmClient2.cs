@@ -612,6 +612,11 @@ namespace QsmClientLibrary
             // escape javascript double quote
             vol = vol.Replace("\\", "\\\\");
             vol = vol.Replace("\"", "\\\"");
+            if (windowsAccount != null)
+            {
+                windowsAccount = windowsAccount.Replace("\\", "\\\\");
+                windowsAccount = windowsAccount.Replace("\"", "\\\"");
+            }
 
             // clear result
             status = 0;
@@ -630,7 +635,6 @@ namespace QsmClientLibrary
             sb.Append(vol);
             sb.Append("\"");
             sb.Append(",\"");
-            // windowsAccount is sent as given.
             sb.Append(windowsAccount);
             sb.Append("\"");
             sb.Append("]");
@@ -668,6 +672,23 @@ namespace QsmClientLibrary
         /// </summary>
         public Dictionary<string, string> getCurrentStatus(string loginid, string vol, string windowsAccount)
         {
+            // escape javascript double quote
+            if (loginid != null)
+            {
+                loginid = loginid.Replace("\\", "\\\\");
+                loginid = loginid.Replace("\"", "\\\"");
+            }
+            if (vol != null)
+            {
+                vol = vol.Replace("\\", "\\\\");
+                vol = vol.Replace("\"", "\\\"");
+            }
+            if (windowsAccount != null)
+            {
+                windowsAccount = windowsAccount.Replace("\\", "\\\\");
+                windowsAccount = windowsAccount.Replace("\"", "\\\"");
+            }
+
             // clear result
             status = 0;
 

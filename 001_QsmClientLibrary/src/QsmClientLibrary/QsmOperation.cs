@@ -72,13 +72,12 @@ namespace QsmClientLibrary
 
 				// Value is filled only on success. Every error path leaves it at its default.
 				msg.Value = qsmclient_.CommitResponse;
-                cbfunc(msg);
             }
             catch (Exception)
             {
                 msg.Status = -1;
-                cbfunc(msg);
             }
+            cbfunc(msg);
         }
 
         protected virtual void authTask(bool isSharedTerminal, QsmDelegate cbfunc)
@@ -86,45 +85,52 @@ namespace QsmClientLibrary
             QsmCallbackMessage msg = new QsmCallbackMessage();
             msg.Status = 0;
 
-            string filename;
-            filename = qsmclient_.getStorageName();
-            if (qsmclient_.Status != 0)
+            try
             {
-                msg.Status = qsmclient_.Status;
-                cbfunc(msg); return;
-            }
+                string filename;
+                filename = qsmclient_.getStorageName();
+                if (qsmclient_.Status != 0)
+                {
+                    msg.Status = qsmclient_.Status;
+                    cbfunc(msg); return;
+                }
 
-            qsmclient_.loadKey(filename);
-            if (qsmclient_.Status != 0)
+                qsmclient_.loadKey(filename);
+                if (qsmclient_.Status != 0)
+                {
+                    msg.Status = qsmclient_.Status;
+                    cbfunc(msg); return;
+                }
+
+                qsmclient_.auth();
+                if (qsmclient_.Status != 0)
+                {
+                    msg.Status = qsmclient_.Status;
+                    cbfunc(msg); return;
+                }
+
+                // The key file is written before commit, so a failed commit still leaves the updated
+                // file on disk.
+                qsmclient_.saveKey();
+                if (qsmclient_.Status != 0)
+                {
+                    msg.Status = qsmclient_.Status;
+                    cbfunc(msg); return;
+                }
+
+                qsmclient_.commit(isSharedTerminal, true);
+                if (qsmclient_.Status != 0)
+                {
+                    msg.Status = qsmclient_.Status;
+                    cbfunc(msg); return;
+                }
+
+                msg.Value = qsmclient_.CommitResponse;
+            }
+            catch (Exception)
             {
-                msg.Status = qsmclient_.Status;
-                cbfunc(msg); return;
+                msg.Status = -1;
             }
-
-            qsmclient_.auth();
-            if (qsmclient_.Status != 0)
-            {
-                msg.Status = qsmclient_.Status;
-                cbfunc(msg); return;
-            }
-
-            // The key file is written before commit, so a failed commit still leaves the updated
-            // file on disk.
-            qsmclient_.saveKey();
-            if (qsmclient_.Status != 0)
-            {
-                msg.Status = qsmclient_.Status;
-                cbfunc(msg); return;
-            }
-
-            qsmclient_.commit(isSharedTerminal, true);
-            if (qsmclient_.Status != 0)
-            {
-                msg.Status = qsmclient_.Status;
-                cbfunc(msg); return;
-            }
-
-            msg.Value = qsmclient_.CommitResponse;
             cbfunc(msg);
         }
 

@@ -366,7 +366,6 @@ namespace QsmClientLibrary
 
 				//処理結果を通知する
 				msg.Value = qsmclient_.CommitResponse;
-				cbfunc(msg);
 			}
 			catch (Exception e)
 			{
@@ -374,8 +373,8 @@ namespace QsmClientLibrary
 				// still called exactly once.
 				msg.Status = QsmStatus.NG;
 				msg.Value = e;
-				cbfunc(msg);
 			}
+			cbfunc(msg);
 		}
 
 		/// <summary>
@@ -443,60 +442,66 @@ namespace QsmClientLibrary
 
 				//処理結果を通知する
 				msg.Value = qsmclient_.CommitResponse;
-				cbfunc(msg);
 			}
 			catch (Exception e)
 			{
 				msg.Status = QsmStatus.NG;
 				msg.Value = e;
-				cbfunc(msg);
 			}
+			cbfunc(msg);
 		}
 
 		/// <summary>
-		/// These tasks have no try/catch. An exception thrown in them ends the worker thread
-		/// without calling cbfunc, so the caller gets no result.
+		/// As in initTask, an exception thrown in these tasks is reported to cbfunc as NG with the
+		/// exception as the value.
 		/// </summary>
 		private void startApplicationTask(string applicationName, bool isSharedTerminal, QsmDelegate cbfunc)
 		{
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//利用可能なアプリケーションの取得
-			availableApplications_ = qsmclient_.getAvailableApplication(isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//利用可能なアプリケーションの取得
+				availableApplications_ = qsmclient_.getAvailableApplication(isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			//利用可能なアプリケーションの確認
-			if (Array.IndexOf(availableApplications_, applicationName) < 0)
+				//利用可能なアプリケーションの確認
+				if (Array.IndexOf(availableApplications_, applicationName) < 0)
+				{
+					msg.Status = QsmStatus.ERR_NOT_LICENSED;
+					cbfunc(msg);
+					return;
+				}
+
+				//オプションの取得
+				options_ = qsmclient_.getConnectServiceInfo(applicationName, isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
+
+				//アプリケーション開始の通知
+				qsmclient_.noticeStartApplication(applicationName, isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
+			}
+			catch (Exception e)
 			{
-				msg.Status = QsmStatus.ERR_NOT_LICENSED;
-				cbfunc(msg);
-				return;
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
 			}
-
-			//オプションの取得
-			options_ = qsmclient_.getConnectServiceInfo(applicationName, isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
-			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
-
-			//アプリケーション開始の通知
-			qsmclient_.noticeStartApplication(applicationName, isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
-			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
-
 			//最終コールバック
 			cbfunc(msg);
 		}
@@ -506,16 +511,24 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//利用可能なアプリケーションの取得
-			availableApplications_ = qsmclient_.getAvailableApplication(isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//利用可能なアプリケーションの取得
+				availableApplications_ = qsmclient_.getAvailableApplication(isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			msg.Value = availableApplications_;
+				msg.Value = availableApplications_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 
@@ -524,16 +537,24 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//オプションの取得
-			options_ = qsmclient_.getConnectServiceInfo(applicationName, isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//オプションの取得
+				options_ = qsmclient_.getConnectServiceInfo(applicationName, isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			msg.Value = options_;
+				msg.Value = options_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 
@@ -542,18 +563,26 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//アプリケーション開始の通知
-			qsmclient_.noticeStartApplication(applicationName, isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//アプリケーション開始の通知
+				qsmclient_.noticeStartApplication(applicationName, isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			// The value is whatever options the last options call left, which may be null if no
-			// options call has run yet.
-			msg.Value = options_;
+				// The value is whatever options the last options call left, which may be null if no
+				// options call has run yet.
+				msg.Value = options_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 
@@ -562,18 +591,26 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//パスワードリセット通知
-			qsmclient_.resetPasswd(isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//パスワードリセット通知
+				qsmclient_.resetPasswd(isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			// No new options come from this request; the callback carries the options cached from
-			// an earlier call.
-			msg.Value = options_;
+				// No new options come from this request; the callback carries the options cached from
+				// an earlier call.
+				msg.Value = options_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 
@@ -582,16 +619,24 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//パスワード変更通知
-			qsmclient_.changePasswd(isSharedTerminal, currentPassword, newPassword);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//パスワード変更通知
+				qsmclient_.changePasswd(isSharedTerminal, currentPassword, newPassword);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			msg.Value = options_;
+				msg.Value = options_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 
@@ -600,16 +645,24 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//パスワード有効期限チェック
-			qsmclient_.checkPasswdExpire(isSharedTerminal);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//パスワード有効期限チェック
+				qsmclient_.checkPasswdExpire(isSharedTerminal);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			msg.Value = options_;
+				msg.Value = options_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 
@@ -633,14 +686,13 @@ namespace QsmClientLibrary
 
 				//処理結果を通知する
 				msg.Value = qsmPassword_;
-				cbfunc(msg);
 			}
 			catch (Exception e)
 			{
 				msg.Status = QsmStatus.NG;
 				msg.Value = e;
-				cbfunc(msg);
 			}
+			cbfunc(msg);
 		}
 
 		private void getCurrentStatusTask(string loginid, string vol, string windowsAccount, QsmDelegate cbfunc)
@@ -648,16 +700,24 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
 			msg.Status = QsmStatus.OK;
 
-			//デバイス契約情報の参照
-			options_ = qsmclient_.getCurrentStatus(loginid, vol, windowsAccount);
-			if (qsmclient_.Status != QsmStatus.OK)
+			try
 			{
-				msg.Status = qsmclient_.Status;
-				cbfunc(msg);
-				return;
-			}
+				//デバイス契約情報の参照
+				options_ = qsmclient_.getCurrentStatus(loginid, vol, windowsAccount);
+				if (qsmclient_.Status != QsmStatus.OK)
+				{
+					msg.Status = qsmclient_.Status;
+					cbfunc(msg);
+					return;
+				}
 
-			msg.Value = options_;
+				msg.Value = options_;
+			}
+			catch (Exception e)
+			{
+				msg.Status = QsmStatus.NG;
+				msg.Value = e;
+			}
 			cbfunc(msg);
 		}
 	}
