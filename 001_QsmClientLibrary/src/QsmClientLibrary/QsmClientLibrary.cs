@@ -134,9 +134,10 @@ namespace QsmClientLibrary
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(QsmServerSettings));
                 // FileMode.Create truncates an existing file, and the whole object is written each
                 // time.
-                System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create);
-                serializer.Serialize(fs, this);
-                fs.Close();
+                using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Create))
+                {
+                    serializer.Serialize(fs, this);
+                }
             }
             catch (Exception e)
             {
@@ -163,9 +164,10 @@ namespace QsmClientLibrary
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(QsmServerSettings));
                 // FileMode.Open throws when the file is absent, so a first run returns false and
                 // keeps the defaults.
-                System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open);
-                config = (QsmServerSettings)serializer.Deserialize(fs);
-                fs.Close();
+                using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open))
+                {
+                    config = (QsmServerSettings)serializer.Deserialize(fs);
+                }
 
                 // Fields are copied only after deserialization has succeeded, so a failed load
                 // leaves this instance unchanged. AppName is not copied, which keeps the name that

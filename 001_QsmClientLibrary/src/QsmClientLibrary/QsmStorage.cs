@@ -52,18 +52,18 @@ namespace QsmClientLibrary
             }
 
             FileStream fs = File.OpenRead(datafile);
-            BinaryReader r = new BinaryReader(fs);
-            entityId_ = r.ReadUInt32();
+            using (BinaryReader r = new BinaryReader(fs))
+            {
+                entityId_ = r.ReadUInt32();
 
-            // Each block is read as a full 1024 bytes, including the zero padding that save adds.
-            byte[] buffer = r.ReadBytes(1024);
-            CryptProvider.UnProtectData(buffer, out D1_, volumeSerialNumber_);
-            buffer = r.ReadBytes(1024);
-            CryptProvider.UnProtectData(buffer, out D2_, volumeSerialNumber_);
+                // Each block is read as a full 1024 bytes, including the zero padding that save adds.
+                byte[] buffer = r.ReadBytes(1024);
+                CryptProvider.UnProtectData(buffer, out D1_, volumeSerialNumber_);
+                buffer = r.ReadBytes(1024);
+                CryptProvider.UnProtectData(buffer, out D2_, volumeSerialNumber_);
 
-			EntityLogin_ = r.ReadUInt32();
-
-            r.Close();
+                EntityLogin_ = r.ReadUInt32();
+            }
 
             return 0;
         }
@@ -203,26 +203,26 @@ namespace QsmClientLibrary
 
             // FileMode.Create truncates any existing file.
             FileStream fs = File.Open(datafile, FileMode.Create, FileAccess.Write);
-            BinaryWriter w = new BinaryWriter(fs);
-            w.Write(entityId_);
+            using (BinaryWriter w = new BinaryWriter(fs))
+            {
+                w.Write(entityId_);
 
-            byte[] tmp;
-            // The protected output must fit in 1024 bytes, or Array.Copy throws. The buffer is
-            // reused for D2, so it is cleared to keep D1 bytes out of the D2 block.
-            byte[] storage = new byte[1024];
-            CryptProvider.ProtectData(D1_, out tmp, volumeSerialNumber_);
-            Array.Clear(storage, 0, 1024);
-            Array.Copy(tmp, storage, tmp.Length);
-            w.Write(storage);
+                byte[] tmp;
+                // The protected output must fit in 1024 bytes, or Array.Copy throws. The buffer is
+                // reused for D2, so it is cleared to keep D1 bytes out of the D2 block.
+                byte[] storage = new byte[1024];
+                CryptProvider.ProtectData(D1_, out tmp, volumeSerialNumber_);
+                Array.Clear(storage, 0, 1024);
+                Array.Copy(tmp, storage, tmp.Length);
+                w.Write(storage);
 
-            CryptProvider.ProtectData(D2_, out tmp, volumeSerialNumber_);
-            Array.Clear(storage, 0, 1024);
-            Array.Copy(tmp, storage, tmp.Length);
-            w.Write(storage);
+                CryptProvider.ProtectData(D2_, out tmp, volumeSerialNumber_);
+                Array.Clear(storage, 0, 1024);
+                Array.Copy(tmp, storage, tmp.Length);
+                w.Write(storage);
 
-            w.Write(EntityLogin_);
-
-            w.Close();
+                w.Write(EntityLogin_);
+            }
         }
 
         /// <summary>
