@@ -5,8 +5,8 @@ namespace QsmClientLibrary.Forms
     using System.Windows.Forms;
 
     /// <summary>
-    /// Waiting window that starts authentication once it is shown. The settings must come from the
-    /// second constructor, because Shown reads _settings.
+    /// Waiting window that starts authentication once it is shown. Without settings from the
+    /// second constructor, Shown loads the ones saved under Appname.
     /// </summary>
     public class AuthForm : System.Windows.Forms.Form
     {
@@ -92,6 +92,11 @@ namespace QsmClientLibrary.Forms
         /// </summary>
         private void AuthForm_Shown(object sender, EventArgs e)
         {
+            if (_settings == null)
+            {
+                _settings = new QsmServerSettings(_appname);
+                _settings.load();
+            }
             _qsmclient = new QsmClient2(_appname, _settings.Server, _settings.Cid, _usermode);
             _operation = new QsmOperation2(_qsmclient);
             QsmDelegate callback = new QsmDelegate(OnAuthFinished);
