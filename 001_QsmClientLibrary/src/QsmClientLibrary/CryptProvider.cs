@@ -60,9 +60,9 @@ namespace QsmClientLibrary
             if ((BitConverter.IsLittleEndian && endian == Endian.BIG_ENDIAN) ||
                 (!BitConverter.IsLittleEndian && endian == Endian.LITTLE_ENDIAN))
             {
-                // Reverses the caller's array in place. Only the first four bytes are read, so
-                // big-endian 00 00 01 00 gives 256.
-                Array.Reverse(bytes);
+                // Reverses the first four bytes of the caller's array in place. Only those are
+                // read, so big-endian 00 00 01 00 gives 256.
+                Array.Reverse(bytes, 0, 4);
             }
             return BitConverter.ToUInt32(bytes, 0);
         }

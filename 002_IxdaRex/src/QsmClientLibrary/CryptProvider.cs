@@ -71,13 +71,13 @@ namespace QsmClientLibrary
     /// <returns>結果出力</returns>
     public static uint ByteToUInt32(byte[] bytes, CryptProvider.Endian endian)
     {
-      // Array.Reverse changes the caller's array in place. For example, {0x00,0x00,0x01,0x00} read
-      // as BIG_ENDIAN gives 256.
+      // Array.Reverse changes the first four bytes of the caller's array in place. For example,
+      // {0x00,0x00,0x01,0x00} read as BIG_ENDIAN gives 256.
       if (BitConverter.IsLittleEndian && endian == Endian.BIG_ENDIAN
         || !BitConverter.IsLittleEndian && endian == Endian.LITTLE_ENDIAN)
       {
         // バイト配列を endian に合わせて変換する
-        Array.Reverse(bytes);
+        Array.Reverse(bytes, 0, 4);
       }
       // Only the first four bytes are read, so the array must hold at least four.
       return BitConverter.ToUInt32(bytes, 0);
