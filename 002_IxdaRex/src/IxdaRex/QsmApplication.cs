@@ -43,6 +43,11 @@ namespace IxdaRex {
     private QsmDelegate _qsmCbRegVolFunc;
     private QsmDelegate _qsmCbGetCurrentStatusFunc;
 
+    /// <summary>
+    /// Counts the operations started, so that a callback arriving after its wait timed out is
+    /// dropped instead of ending the wait of a later operation.
+    /// </summary>
+    private int _qsmOperationNo;
     private String _qsmPassword;
     private Dictionary<String, String> _qsmCurrentStatus;
 
@@ -88,7 +93,9 @@ namespace IxdaRex {
       // Reset before the call so that a status left over from an earlier operation cannot end the
       // wait early.
       _qsmStatus = OPERATION_STATUS_INIT;
-      _qsmOperation.registVol(loginid, vol, windowsAccount, _qsmCbRegVolFunc);
+      int operationNo = ++_qsmOperationNo;
+      _qsmOperation.registVol(loginid, vol, windowsAccount,
+        msg => { if (operationNo == _qsmOperationNo) _qsmCbRegVolFunc(msg); });
 
       // If the wait times out, the result is still -99 and null is returned.
       int result = waitCallback();
@@ -108,7 +115,9 @@ namespace IxdaRex {
       Console.WriteLine(DateTime.Now + " getCurrentStatus({0},{1},{2})", loginid, vol, windowsAccount);
 
       _qsmStatus = OPERATION_STATUS_INIT;
-      _qsmOperation.getCurrentStatus(loginid, vol, windowsAccount, _qsmCbGetCurrentStatusFunc);
+      int operationNo = ++_qsmOperationNo;
+      _qsmOperation.getCurrentStatus(loginid, vol, windowsAccount,
+        msg => { if (operationNo == _qsmOperationNo) _qsmCbGetCurrentStatusFunc(msg); });
 
       int result = waitCallback();
 
@@ -292,19 +301,19 @@ namespace IxdaRex {
 
         FileStream fs = File.OpenRead(appdataDirectory);
 
-        BinaryReader br = new BinaryReader(fs);
-        byte[] writeData;
-        // The record is passed on with its zero padding, at the same 1024-byte length it was
-        // written with.
-        writeData = br.ReadBytes(1024);
-        byte[] decodedData;
-        CryptProvider.UnProtectData(writeData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
-        result = System.Text.Encoding.Unicode.GetString(decodedData);
-        writeData = br.ReadBytes(1024);
-        CryptProvider.UnProtectData(writeData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
-        System.Text.Encoding.Unicode.GetString(decodedData);
-
-        br.Close();
+        using (BinaryReader br = new BinaryReader(fs))
+        {
+          byte[] writeData;
+          // The record is passed on with its zero padding, at the same 1024-byte length it was
+          // written with.
+          writeData = br.ReadBytes(1024);
+          byte[] decodedData;
+          CryptProvider.UnProtectData(writeData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
+          result = System.Text.Encoding.Unicode.GetString(decodedData);
+          writeData = br.ReadBytes(1024);
+          CryptProvider.UnProtectData(writeData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
+          System.Text.Encoding.Unicode.GetString(decodedData);
+        }
       }
       return result;
     }
