@@ -180,13 +180,13 @@ namespace QsmClientLibrary
 		/// <param name="password">パスワード。</param>
 		public void regist(string loginid, string password)
 		{
-			//machine_id,board_id,bios_id,cpu_id取得
-			string machineId;
-			string boardId;
-			string biosId;
-			string cpuId;
-			string osId;
-			storage.getSystemInfo(out machineId, out boardId, out biosId, out cpuId, out osId);
+			//hostname,manufacturer,model,owner,organization取得
+			string hostname;
+			string manufacturer;
+			string model;
+			string owner;
+			string organization;
+			storage.getSystemInfo(out hostname, out manufacturer, out model, out owner, out organization);
 
 			//JSON文字列作成
 			loginid = loginid.Replace("\\", "\\\\");
@@ -208,8 +208,8 @@ namespace QsmClientLibrary
 			//コマンド文字列
 			StringBuilder sb = new StringBuilder();
 			// The request is a positional array, so field order is what the server reads: code,
-			// login, password, computer name, an empty string, volume serial, machine, board,
-			// BIOS, CPU and OS ids, OS version.
+			// login, password, computer name, an empty string, volume serial, host name,
+			// manufacturer, model, owner, organization, OS version.
 			sb.Append("[");
 			sb.Append(QSMCMD_INIT());
 			sb.Append(",\"");
@@ -230,19 +230,19 @@ namespace QsmClientLibrary
 			sb.Append(storage.VolumeSerialNumber);
 			sb.Append("");
 			sb.Append(",\"");
-			sb.Append(machineId);
+			sb.Append(hostname);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(boardId);
+			sb.Append(manufacturer);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(biosId);
+			sb.Append(model);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(cpuId);
+			sb.Append(owner);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(osId);
+			sb.Append(organization);
 			sb.Append("\"");
 			sb.Append(",\"");
 			sb.Append(os);
@@ -292,13 +292,13 @@ namespace QsmClientLibrary
 		/// <param name="isSharedTerminal">共有端末かどうか。</param>
 		public void auth(string loginid, string passwd, bool isSharedTerminal)
 		{
-			//machine_id,board_id,bios_id,cpu_id取得
-			string machineId;
-			string boardId;
-			string biosId;
-			string cpuId;
-			string osId;
-			storage.getSystemInfo(out machineId, out boardId, out biosId, out cpuId, out osId);
+			//hostname,manufacturer,model,owner,organization取得
+			string hostname;
+			string manufacturer;
+			string model;
+			string owner;
+			string organization;
+			storage.getSystemInfo(out hostname, out manufacturer, out model, out owner, out organization);
 
 			status = 0;
 
@@ -350,19 +350,19 @@ namespace QsmClientLibrary
 				sb.Append("\"");
 			}
 			sb.Append(",\"");
-			sb.Append(machineId);
+			sb.Append(hostname);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(boardId);
+			sb.Append(manufacturer);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(biosId);
+			sb.Append(model);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(cpuId);
+			sb.Append(owner);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(osId);
+			sb.Append(organization);
 			sb.Append("\"");
 			sb.Append(",\"");
 			sb.Append(os);
@@ -404,13 +404,13 @@ namespace QsmClientLibrary
 		/// <param name="afterAUTH">認証後求められるかどうか。</param>
 		public void commit(bool isSharedTerminal, bool afterAUTH=false)
 		{
-			//machine_id,board_id,bios_id,cpu_id取得
-			string machineId;
-			string boardId;
-			string biosId;
-			string cpuId;
-			string osId;
-			storage.getSystemInfo(out machineId, out boardId, out biosId, out cpuId, out osId);
+			//hostname,manufacturer,model,owner,organization取得
+			string hostname;
+			string manufacturer;
+			string model;
+			string owner;
+			string organization;
+			storage.getSystemInfo(out hostname, out manufacturer, out model, out owner, out organization);
 
 			status = 0;
 
@@ -461,19 +461,19 @@ namespace QsmClientLibrary
 				}
 			}
 			sb.Append(",\"");
-			sb.Append(machineId);
+			sb.Append(hostname);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(boardId);
+			sb.Append(manufacturer);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(biosId);
+			sb.Append(model);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(cpuId);
+			sb.Append(owner);
 			sb.Append("\"");
 			sb.Append(",\"");
-			sb.Append(osId);
+			sb.Append(organization);
 			sb.Append("\"");
 			sb.Append(",\"");
 			sb.Append(os);

@@ -87,12 +87,12 @@ namespace QsmClientLibrary
         public void regist(string loginid, string password, string name, QsmOwnershipClassification classification, QsmDeviceType deviceType, bool isSharedTerminal)
         {
             // get system info
-            string mac_address = "";
-            string hdd_bios_serialno = "";
-            string cpu_id = "";
-            string ipv4_address = "";
-            string connection_uid = "";
-            storage.getSystemInfo(out mac_address, out hdd_bios_serialno, out cpu_id, out ipv4_address, out connection_uid);
+            string hostname = "";
+            string manufacturer = "";
+            string model = "";
+            string owner = "";
+            string organization = "";
+            storage.getSystemInfo(out hostname, out manufacturer, out model, out owner, out organization);
 
             // escape javascript double quote
             loginid = loginid.Replace("\\", "\\\\");
@@ -146,25 +146,25 @@ namespace QsmClientLibrary
             sb.Append(clientOs);
             sb.Append("\"");
             sb.Append(",\"");
-            // The hardware fields from storage are inserted without escaping. The server reads
+            // The system fields from storage are inserted without escaping. The server reads
             // every field by position, so the order must not change.
-            sb.Append(mac_address);
+            sb.Append(hostname);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(hdd_bios_serialno);
+            sb.Append(manufacturer);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(cpu_id);
+            sb.Append(model);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(ipv4_address);
+            sb.Append(owner);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(connection_uid);
+            sb.Append(organization);
             sb.Append("\"");
             sb.Append("]");
             // Body layout:
-            // [code,"loginid","password","name","deviceType","classification","os","mac","serial","cpu","ipv4","uid"].
+            // [code,"loginid","password","name","deviceType","classification","os","hostname","manufacturer","model","owner","organization"].
             httpClient.post(initUrl, sb.ToString(), header);
 
             // Network and HTTP failures surface as exceptions from post. Only a parsed reply sets
@@ -499,12 +499,12 @@ namespace QsmClientLibrary
         public void changePasswd(bool isSharedTerminal, string currentPassword, string newPassword)
         {
             // get system info
-            string mac_address = "";
-            string hdd_bios_serialno = "";
-            string cpu_id = "";
-            string ipv4_address = "";
-            string connection_uid = "";
-            storage.getSystemInfo(out mac_address, out hdd_bios_serialno, out cpu_id, out ipv4_address, out connection_uid);
+            string hostname = "";
+            string manufacturer = "";
+            string model = "";
+            string owner = "";
+            string organization = "";
+            storage.getSystemInfo(out hostname, out manufacturer, out model, out owner, out organization);
 
             // escape javascript double quote
             if (currentPassword != null)
@@ -555,28 +555,28 @@ namespace QsmClientLibrary
             sb.Append(",\"");
             sb.Append(newPassword);
             sb.Append("\"");
-            // The shared terminal login value sits between the passwords and the hardware fields,
+            // The shared terminal login value sits between the passwords and the system fields,
             // shifting every later position by one.
             if (isSharedTerminal) {
                 sb.Append(",\"");
                 sb.Append(hex_loginid);
                 sb.Append("\"");
             }
-            // Here the hardware fields come before the OS string, which is the reverse of regist.
+            // Here the system fields come before the OS string, which is the reverse of regist.
             sb.Append(",\"");
-            sb.Append(mac_address);
+            sb.Append(hostname);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(hdd_bios_serialno);
+            sb.Append(manufacturer);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(cpu_id);
+            sb.Append(model);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(ipv4_address);
+            sb.Append(owner);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(connection_uid);
+            sb.Append(organization);
             sb.Append("\"");
             sb.Append(",\"");
             sb.Append(clientOs);
