@@ -50,7 +50,7 @@ namespace QsmClientLibrary
             {
                 return Settings.Default[string.Format("QSMLIB_ERROR_{0}", code)].ToString();
             } catch (Exception) {
-                return Settings.Default[string.Format("QSMLIB_ERROR_SYSTEM", code)].ToString();
+                return Settings.Default["QSMLIB_ERROR_SYSTEM"].ToString();
             }
         }
     }
