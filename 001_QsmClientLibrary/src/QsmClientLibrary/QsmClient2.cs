@@ -170,11 +170,11 @@ namespace QsmClientLibrary
             // Network and HTTP failures surface as exceptions from post. Only a parsed reply sets
             // status.
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
                 // A server status of -1 is mapped to ACCESS_FAILED (94). Any other nonzero code is
                 // passed through unchanged.
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -240,9 +240,9 @@ namespace QsmClientLibrary
            httpClient.post(authUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -325,9 +325,9 @@ namespace QsmClientLibrary
             httpClient.post(authUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -377,9 +377,9 @@ namespace QsmClientLibrary
             httpClient.post(authUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -433,9 +433,9 @@ namespace QsmClientLibrary
             httpClient.post(authUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -479,9 +479,9 @@ namespace QsmClientLibrary
             httpClient.post(authUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -585,9 +585,9 @@ namespace QsmClientLibrary
             httpClient.post(authUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -641,9 +641,9 @@ namespace QsmClientLibrary
             httpClient.post(initUrl, sb.ToString(), header);
 
             QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-            if (resp.status != 0)
+            if (resp.status != QsmStatus.OK)
             {
-                if (resp.status == -1)
+                if (resp.status == QsmStatus.NG)
                 {
                     status = QsmError.ACCESS_FAILED;
                 }
@@ -714,9 +714,9 @@ namespace QsmClientLibrary
 
             try {
                 QsmJson resp = Newtonsoft.Json.JsonConvert.DeserializeObject<QsmJson>(httpClient.Response);
-                if (resp.status != 0)
+                if (resp.status != QsmStatus.OK)
                 {
-                    if (resp.status == -1)
+                    if (resp.status == QsmStatus.NG)
                     {
                         status = QsmError.ACCESS_FAILED;
                     }

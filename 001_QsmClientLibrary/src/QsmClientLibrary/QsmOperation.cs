@@ -36,10 +36,10 @@ namespace QsmClientLibrary
 			QsmCallbackMessage msg = new QsmCallbackMessage();
             try
             {
-                msg.Status = 0;
+                msg.Status = QsmStatus.OK;
                 string filename;
                 filename = qsmclient_.getStorageName();
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
@@ -48,14 +48,14 @@ namespace QsmClientLibrary
                 qsmclient_.loadKey(filename);
 
                 qsmclient_.regist(loginid, passwd);
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
                 }
 
                 qsmclient_.saveKey();
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
@@ -64,7 +64,7 @@ namespace QsmClientLibrary
                 // The second argument is false here and true in authTask; the two flows differ
                 // only in this flag and in the steps before it.
                 qsmclient_.commit(isSharedTerminal, false);
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
@@ -75,7 +75,7 @@ namespace QsmClientLibrary
             }
             catch (Exception)
             {
-                msg.Status = -1;
+                msg.Status = QsmStatus.NG;
             }
             cbfunc(msg);
         }
@@ -83,27 +83,27 @@ namespace QsmClientLibrary
         protected virtual void authTask(bool isSharedTerminal, QsmDelegate cbfunc)
         {
             QsmCallbackMessage msg = new QsmCallbackMessage();
-            msg.Status = 0;
+            msg.Status = QsmStatus.OK;
 
             try
             {
                 string filename;
                 filename = qsmclient_.getStorageName();
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
                 }
 
                 qsmclient_.loadKey(filename);
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
                 }
 
                 qsmclient_.auth();
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
@@ -112,14 +112,14 @@ namespace QsmClientLibrary
                 // The key file is written before commit, so a failed commit still leaves the updated
                 // file on disk.
                 qsmclient_.saveKey();
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
                 }
 
                 qsmclient_.commit(isSharedTerminal, true);
-                if (qsmclient_.Status != 0)
+                if (qsmclient_.Status != QsmStatus.OK)
                 {
                     msg.Status = qsmclient_.Status;
                     cbfunc(msg); return;
@@ -129,7 +129,7 @@ namespace QsmClientLibrary
             }
             catch (Exception)
             {
-                msg.Status = -1;
+                msg.Status = QsmStatus.NG;
             }
             cbfunc(msg);
         }

@@ -46,9 +46,9 @@ namespace QsmClientLibrary
             string datafile = getDataFilePath(getDataDirecroty());
             if (!File.Exists(datafile))
             {
-                // 201 means there is no stored file. Read failures throw instead of returning a
-                // code.
-                return 201;
+                // NOT_REGISTERED means there is no stored file. Read failures throw instead of
+                // returning a code.
+                return QsmError.NOT_REGISTERED;
             }
 
             FileStream fs = File.OpenRead(datafile);

@@ -116,7 +116,7 @@ namespace QsmClientLibrary.Forms
             Console.WriteLine("QsmClientLibrary.Forms::OnAuthFinished status = {0}", msg.Status);
             this.Invoke(new MethodInvoker(() =>
                 {
-                    if (msg.Status != 0)
+                    if (msg.Status != QsmStatus.OK)
                     {
                         MessageBox.Show("auth error");
                     }
