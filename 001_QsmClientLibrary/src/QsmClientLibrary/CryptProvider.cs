@@ -37,7 +37,7 @@ namespace QsmClientLibrary
         {
             // An odd length drops the last digit, so "ABC" gives 0xAB. A non-hex pair throws
             // FormatException.
-            byte[] bytes = new byte[(int)(hex.Length / 2)];
+            byte[] bytes = new byte[hex.Length / 2];
             for (int i = 0; i < bytes.Length; ++i)
             {
                 bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);

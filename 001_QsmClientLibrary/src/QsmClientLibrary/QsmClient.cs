@@ -281,7 +281,7 @@ namespace QsmClientLibrary
 		/// </summary>
 		public void auth()
 		{
-			auth((string)null, (string)null, false);
+			auth(null, null, false);
 		}
 
 		/// <summary>

@@ -73,13 +73,13 @@ namespace IxdaRex {
       Console.WriteLine(DateTime.Now + " registVolCallback called. status = {0}", msg.Status);
       if (msg.Status == OPERATION_STATUS_EXEPTION)
       {
-        Exception ex = (Exception)((object)msg.Value);
+        Exception ex = (Exception)msg.Value;
         Console.WriteLine(DateTime.Now + " ex.Message = {0}", ex.Message);
         Console.WriteLine(DateTime.Now + " ex.StackTrace = {0}", ex.StackTrace);
       }
       if (msg.Status == OPERATION_STATUS_SUCCESS)
       {
-        _qsmPassword = (String)((object)msg.Value);
+        _qsmPassword = (String)msg.Value;
       }
 
       // The status is written last, so waitCallback only returns after the password is stored.
@@ -134,13 +134,13 @@ namespace IxdaRex {
       Console.WriteLine(DateTime.Now + " getCurrentStatusCallback called. status = {0}", msg.Status);
       if (msg.Status == OPERATION_STATUS_EXEPTION)
       {
-        Exception ex = (Exception)((object)msg.Value);
+        Exception ex = (Exception)msg.Value;
         Console.WriteLine(DateTime.Now + " ex.Message = {0}", ex.Message);
         Console.WriteLine(DateTime.Now + " ex.StackTrace = {0}", ex.StackTrace);
       }
       if (msg.Status == OPERATION_STATUS_SUCCESS)
       {
-        _qsmCurrentStatus = (Dictionary<String, String>)((object)msg.Value);
+        _qsmCurrentStatus = (Dictionary<String, String>)msg.Value;
       }
       // As in registVolCallback, the status is written after the data, so the data is in place
       // when the wait ends.
