@@ -116,8 +116,7 @@ namespace QsmClientLibrary
         public string getPath()
         {
             // The file name is fixed, so all instances with the same appname share one file.
-            string path = String.Format("{0}/{1}", getDataDirectory(), "qsmserver.config");
-            return path;
+            return String.Format("{0}/{1}", getDataDirectory(), "qsmserver.config");
         }
         /// <summary>
         /// 設定情報をファイルに保存する
@@ -160,7 +159,7 @@ namespace QsmClientLibrary
             string path = getPath();
             try
             {
-                QsmServerSettings config = new QsmServerSettings(_appname);
+                QsmServerSettings config;
                 System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(QsmServerSettings));
                 // FileMode.Open throws when the file is absent, so a first run returns false and
                 // keeps the defaults.

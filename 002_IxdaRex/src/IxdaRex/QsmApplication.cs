@@ -150,7 +150,6 @@ namespace IxdaRex {
     private void retrieveCurrentStatus()
     {
       Console.WriteLine(DateTime.Now + " retrieveCurrentStatus");
-      Encoding encoding = Encoding.GetEncoding("UTF-8");
 
       // Unrecognized keys are only logged. Keys absent from the reply leave the earlier field
       // values unchanged.
