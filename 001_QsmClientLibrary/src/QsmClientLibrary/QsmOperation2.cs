@@ -410,9 +410,9 @@ namespace QsmClientLibrary
 				// result leaves the current messages unchanged and does not stop authentication.
 				if (!isSharedTerminal) {
 					//認証サーバメッセージ通信
-					Dictionary<String, String> Options = qsmclient_.getOptions("qsmclient", isSharedTerminal);
-					if ((qsmclient_.Status == QsmStatus.OK) && (Options.Count > 0)) {
-						QsmMessage.SetMessage(Options);
+					Dictionary<String, String> messages = qsmclient_.getOptions("qsmclient", isSharedTerminal);
+					if ((qsmclient_.Status == QsmStatus.OK) && (messages.Count > 0)) {
+						QsmMessage.SetMessage(messages);
 					}
 				}
 				qsmclient_.auth(loginid, passwd, isSharedTerminal);

@@ -302,15 +302,15 @@ namespace IxdaRex {
 
         using (BinaryReader br = new BinaryReader(fs))
         {
-          byte[] writeData;
+          byte[] readData;
           // The record is passed on with its zero padding, at the same 1024-byte length it was
           // written with.
-          writeData = br.ReadBytes(1024);
+          readData = br.ReadBytes(1024);
           byte[] decodedData;
-          CryptProvider.UnProtectData(writeData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
+          CryptProvider.UnProtectData(readData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
           result = System.Text.Encoding.Unicode.GetString(decodedData);
-          writeData = br.ReadBytes(1024);
-          CryptProvider.UnProtectData(writeData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
+          readData = br.ReadBytes(1024);
+          CryptProvider.UnProtectData(readData, out decodedData, Convert.ToUInt32(getVolumeSerial(), 16));
           System.Text.Encoding.Unicode.GetString(decodedData);
         }
       }
