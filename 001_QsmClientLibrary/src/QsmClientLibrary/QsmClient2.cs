@@ -135,12 +135,11 @@ namespace QsmClientLibrary
             sb.Append(name);
             sb.Append("\"");
             sb.Append(",\"");
-            // For an int-based enum, GetHashCode returns the member's numeric value, so the number
-            // is sent as a quoted string, e.g. "2".
-            sb.Append(deviceType.GetHashCode());
+            // The enum's numeric value is sent as a quoted string, e.g. "2".
+            sb.Append((int)deviceType);
             sb.Append("\"");
             sb.Append(",\"");
-            sb.Append(classification.GetHashCode());
+            sb.Append((int)classification);
             sb.Append("\"");
             sb.Append(",\"");
             sb.Append(clientOs);
