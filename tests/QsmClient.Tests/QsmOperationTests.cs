@@ -4,7 +4,7 @@ using System.IO;
 using QsmClientLibrary;
 using Xunit;
 
-public class LibraryJobTests : ServerTest
+public class QsmOperationTests : ServerTest
 {
     [Fact]
     public void RegistrationStoresTheKeyAndCommits()
